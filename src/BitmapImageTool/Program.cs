@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+
+namespace BitmapImageTool {
+	static class Program {
+		[STAThread]
+		static void Main() {
+			Application.EnableVisualStyles();
+			// Must run before any form or control is created, or the call throws.
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new BitmapImageTool());
+		}
+	}
+}
