@@ -926,7 +926,7 @@ namespace BitmapImageTool {
 			SaveFileDialog sfd = new SaveFileDialog();
 			sfd.Filter = "Bitmap (*.bmp)|*.bmp|All Files (*.*)|*.*";
 			if (sfd.ShowDialog() == DialogResult.OK) {
-				fromTextImage.Image.Save(sfd.FileName);
+				fromTextImage.Image.Save(sfd.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
 			}
 		}
 		
