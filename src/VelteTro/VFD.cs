@@ -52,7 +52,7 @@ namespace VelteTro {
 		public virtual void Open(String port, Int32 baudRate, Parity parity, StopBits stopBits) {
 			Port = new SerialPort(port, baudRate, parity);
 			SetupPort();
-			Port.StopBits = StopBits.One;
+			Port.StopBits = stopBits;
 			Port.WriteBufferSize = 2;
 			Port.Open();
 			// Short pauses around the probe give the port time to settle after opening and after
