@@ -592,18 +592,28 @@ namespace BitmapImageTool {
 				+ "|PNG (*.png)|*.png"
 				+ "|All files (*.*)|*.*";
 			if (ofd.ShowDialog() == DialogResult.OK) {
-				// The multi-image options are shown only when more than one file is chosen.
-				toTextMulti.Visible = (ofd.FileNames.Length > 1);
-				toTextImages.Clear();
+				// The files are read into a new list first, so a file that is not an image leaves the
+				// images already shown in place.
+				var images = new List<Bitmap>();
 				foreach (string file in ofd.FileNames) {
 					// The file image is copied into a new Bitmap and then disposed, so the file is
 					// not held open while it is kept in the list.
-					using (Image img = Image.FromFile(file)) {
-						var bmp = new Bitmap(img);
-						bmp.Tag = Path.GetFileNameWithoutExtension(file);
-						toTextImages.Add(bmp);
+					try {
+						using (Image img = Image.FromFile(file)) {
+							var bmp = new Bitmap(img);
+							bmp.Tag = Path.GetFileNameWithoutExtension(file);
+							images.Add(bmp);
+						}
+					} catch (OutOfMemoryException) {
+						foreach (Bitmap img in images) { img.Dispose(); }
+						MessageBox.Show("Could not open " + file + ". It may not be an image.");
+						return;
 					}
 				}
+				// The multi-image options are shown only when more than one file is chosen.
+				toTextMulti.Visible = (ofd.FileNames.Length > 1);
+				foreach (Bitmap img in toTextImages) { img.Dispose(); }
+				toTextImages = images;
 				// The OK result guarantees at least one file, so index 0 exists. Only the first
 				// image is previewed.
 				toTextImage.Image = toTextImages[0];

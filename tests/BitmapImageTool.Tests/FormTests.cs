@@ -36,14 +36,22 @@ namespace BitmapImageTool.Tests {
 		Bitmap Preview { get { return (Bitmap)Get<PictureBox>("fromTextImage").Image; } }
 		void SetData(string text) { Get<TextBox>("fromTextData").Text = text; }
 
-		/// <summary>Runs an action and returns the text of the message box it shows, closing it.</summary>
-		static string MessageOf(Action action) {
+		/// <summary>Runs an action and returns the text of the message box it shows, closing it. A file or
+		/// folder dialog that the action opens is answered with OK, and with fileName where given.</summary>
+		static string MessageOf(Action action, string fileName = null) {
 			string text = null;
 			using (var timer = new Timer { Interval = 50 }) {
 				timer.Tick += delegate {
 					foreach (Form open in Application.OpenForms) {
 						var field = open.GetType().GetField("msgbox_text", Private);
 						if (field != null) { text = (string)field.GetValue(open); open.Close(); return; }
+						foreach (Control control in open.Controls) {
+							var box = control as ComboBox;
+							if (box != null && fileName != null && box.DropDownStyle == ComboBoxStyle.DropDown) { box.Text = fileName; }
+						}
+						foreach (Control control in open.Controls) {
+							if (open.GetType().Name == "DialogForm" && (control.Text == "Open" || control.Text == "OK")) { ((Button)control).PerformClick(); return; }
+						}
 					}
 				};
 				timer.Start();
@@ -69,6 +77,12 @@ namespace BitmapImageTool.Tests {
 			Assert.Equal("/* 8x8 image \"smile\" */\r\nstatic const uint8_t image_smile[] = {\r\n    " + SmileHex + "\r\n};\r\n\r\n", Code);
 			Get<CheckBox>("toTextInvert").Checked = true;
 			Assert.Contains("    0xff,0xf7,0xdb,0xfb,0xfb,0xdb,0xf7,0xff\r\n};", Code);
+			string notAnImage = Path.Combine(Path.GetTempPath(), "notAnImage.png");
+			File.WriteAllText(notAnImage, "text");
+			string code = Code;
+			Assert.Contains("notAnImage.png", MessageOf(() => Call("toTextImage_Click", null, EventArgs.Empty), notAnImage));
+			Assert.Equal(code, Code);
+			Assert.Single(Get<List<Bitmap>>("toTextImages"));
 		}
 
 		[Fact]
