@@ -785,7 +785,13 @@ namespace BitmapImageTool {
 
 				// The source folder is a relative path, so it is resolved against the process
 				// working directory.
-				string[] files = Directory.GetFiles(sourceFolder);
+				string[] files;
+				try {
+					files = Directory.GetFiles(sourceFolder);
+				} catch (DirectoryNotFoundException) {
+					MessageBox.Show("The project source folder no longer exists. This application may need to be reinstalled.");
+					return;
+				}
 				foreach (string s in files) {
 					try {
 						// Existing files in the target folder are overwritten.

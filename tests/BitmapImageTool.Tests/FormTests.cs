@@ -140,6 +140,12 @@ namespace BitmapImageTool.Tests {
 			string demo = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WinAVR Files", "Demo.cpp"));
 			Assert.Contains("//XXX PASTE IMAGE DATA HERE XXX", demo);
 			Assert.Contains("//XXX PASTE IMAGE CODE HERE XXX", demo);
+			string folder = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = Path.GetTempPath();
+			try {
+				Assert.Equal("The project source folder no longer exists. This application may need to be reinstalled.",
+					MessageOf(() => Call("toTextProject_Click", null, EventArgs.Empty)));
+			} finally { Environment.CurrentDirectory = folder; }
 		}
 
 		[Fact]
