@@ -835,8 +835,8 @@ namespace BitmapImageTool {
 					MessageBox.Show("Access denied while copying Demo.cpp.");
 					return;
 				}
-				if (demo.IndexOf(pasteHere) < 0 ){
-					MessageBox.Show("Demo.cpp must contain \""+pasteHereCode+"\" where the code should be pasted. This application may need to be reinstalled.");
+				if (demo.IndexOf(pasteHere) < 0 || demo.IndexOf(pasteHereCode) < 0){
+					MessageBox.Show("Demo.cpp must contain \""+pasteHere+"\" and \""+pasteHereCode+"\" where the code should be pasted. This application may need to be reinstalled.");
 					return;
 				}
 				// Demo.cpp in the target is rewritten from the source copy with both markers
