@@ -1010,7 +1010,7 @@ namespace BitmapImageTool {
 			}
 			if (x <= 0 || y <= 0)
 				return;
-			var bmp = new Bitmap(x, y);
+			Bitmap bmp;
 			VelteTro.QuaretiaBitmap gubmp;
 			// QuaretiaBitmap throws ArgumentException when x by y needs more bytes than the data
 			// holds. That case is reported here rather than shown.
