@@ -45,12 +45,13 @@ namespace BitmapImageTool.Tests {
 					foreach (Form open in Application.OpenForms) {
 						var field = open.GetType().GetField("msgbox_text", Private);
 						if (field != null) { text = (string)field.GetValue(open); open.Close(); return; }
+						if (open.GetType().Name != "DialogForm") { continue; }
 						foreach (Control control in open.Controls) {
 							var box = control as ComboBox;
 							if (box != null && fileName != null && box.DropDownStyle == ComboBoxStyle.DropDown) { box.Text = fileName; }
 						}
 						foreach (Control control in open.Controls) {
-							if (open.GetType().Name == "DialogForm" && (control.Text == "Open" || control.Text == "OK")) { ((Button)control).PerformClick(); return; }
+							if (control.Text == "Open" || control.Text == "OK") { ((Button)control).PerformClick(); return; }
 						}
 					}
 				};
