@@ -776,8 +776,7 @@ namespace BitmapImageTool {
 				return;
 
 			FolderBrowserDialog fbd = new FolderBrowserDialog();
-			DialogResult result = fbd.ShowDialog();
-			if (result == DialogResult.OK) {
+			if (fbd.ShowDialog() == DialogResult.OK) {
 				string demo = "";
 				string pasteHere = "//XXX PASTE IMAGE DATA HERE XXX";
 				string pasteHereCode = "//XXX PASTE IMAGE CODE HERE XXX";
