@@ -50,7 +50,7 @@ namespace VelteTro {
 			int pos = x * Height / 8 + y / 8;
 			// Positions past the end of the data read as off instead of throwing.
 			if (Data.Length <= pos) { return false; }
-			return (Data[pos] & (128 >> (y % 8))) == 0 ? false : true;
+			return (Data[pos] & (128 >> (y % 8))) != 0;
 		}
 		/// <summary>Sets value of the specified pixel.</summary>
 		/// <param name="x">Pixel x.</param>
@@ -72,7 +72,7 @@ namespace VelteTro {
 			if (src.Width <= x || src.Height <= y || x < 0 || y < 0) { return false; }
 			// A pixel is on when its HSB brightness is at least 0.5, so light colours light the
 			// segment.
-			return src.GetPixel(x, y).GetBrightness() >= 0.5 ? true : false;
+			return src.GetPixel(x, y).GetBrightness() >= 0.5;
 		}
 
 		/// <summary>Creates a new <see cref="QuaretiaBitmap"/> object with the specified width and height, from a Windows Bitmap.</summary>
